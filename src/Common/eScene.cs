@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum eScene
+{
+	LOGO,
+	TOP,
+	GAME,
+	QUIT,
+}

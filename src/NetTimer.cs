@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class NetTimer : NetTimerBase
+{
+	// Use this for initialization
+	public NetTimer() {}
+}
