@@ -29,7 +29,7 @@ public class MenuManager
 
 		for (int page = 0; page < PAGE_MAX; page++) {
 			
-			csv.GetCurrentPageLines (CSVReader.eMenuType.Title, page, out lineList);
+			csv.GetCurrentPageLines (CSVReader.eMenuType.Title, page, ref lineList);
 
 			for (int i = 0; i < lineList.Count; i++) {
 
@@ -53,7 +53,7 @@ public class MenuManager
 
 		for (int page = 0; page < PAGE_MAX; page++) {
 			
-			csv.GetCurrentPageLines (CSVReader.eMenuType.Title, page, out lineList);
+			csv.GetCurrentPageLines (CSVReader.eMenuType.Title, page, ref lineList);
 
 			for (int i = 0; i < lineList.Count; i++) {
 
@@ -138,7 +138,7 @@ public class MenuManager
 		}
 		
 		List<string[]> lines = new List<string[]>();
-		csv.GetCurrentPageLines (m_menuType, m_currentPage, out lines);
+		csv.GetCurrentPageLines (m_menuType, m_currentPage, ref lines);
 		m_maxItems = lines.Count;
 		if (m_maxItems > m_buttonList.Length) {
 			m_maxItems = m_buttonList.Length;
@@ -171,7 +171,7 @@ public class MenuManager
 		}
 
 		string[] graphics = new string[Enum.GetNames(typeof(ItemType.eType)).Length];
-		csv.GetCurrentPageGraphics (m_menuType, m_currentPage, out graphics);
+		csv.GetCurrentPageGraphics (m_menuType, m_currentPage, ref graphics);
 		{
 			RawImage ri;
 			ri = GameObject.Find("PanelPause").GetComponentInChildren<RawImage>();

@@ -181,7 +181,7 @@ public class Controller : ControllerBase
 					break;
 				default:
 					// Unetwork互換のタイムアウト
-					if (Leaderboard.Timer.IsTimeout(TimeoutMSec))
+					if (Timer.IsTimeout(TimeoutMSec))
 					{
 						ErrorCode = ControllerBase.ErrorId.API_TIMEOUT;
 						CancelFindLeaderBoard(true);
@@ -220,7 +220,7 @@ public class Controller : ControllerBase
 					break;
 				default:
 					// Unetwork互換のタイムアウト
-					if (Leaderboard.Timer.IsTimeout(TimeoutMSec))
+					if (Timer.IsTimeout(TimeoutMSec))
 					{
 						ErrorCode = ControllerBase.ErrorId.API_TIMEOUT;
 						CancelUploadPoint(true);
@@ -307,7 +307,7 @@ public class Controller : ControllerBase
 					break;
 				default:
 					// Unetwork互換のタイムアウト
-					if (Leaderboard.Timer.IsTimeout(TimeoutMSec))
+					if (Timer.IsTimeout(TimeoutMSec))
 					{
 						ErrorCode = ControllerBase.ErrorId.API_TIMEOUT;
 						CancelFindLeaderBoard(true);
@@ -346,7 +346,7 @@ public class Controller : ControllerBase
 					break;
 				default:
 					// Unetwork互換のタイムアウト
-					if (Leaderboard.Timer.IsTimeout(TimeoutMSec))
+					if (Timer.IsTimeout(TimeoutMSec))
 					{
 						ErrorCode = ControllerBase.ErrorId.API_TIMEOUT;
 						CancelDownloadRankingList(true);
@@ -479,7 +479,7 @@ public class Controller : ControllerBase
 			m_Working = WorkingStat.WORKING;
 
 			// Unetwork互換のタイムアウト
-			Leaderboard.Timer.Start();
+			Timer.Start();
 			return true;
 		}
 	}
@@ -542,7 +542,7 @@ public class Controller : ControllerBase
 			m_LeaderboardScoreUploaded.Set(result);
 
 			// Unetowork互換のタイムアウト
-			Leaderboard.Timer.Start();
+			Timer.Start();
 			return true;
 		}
 	}
@@ -585,7 +585,7 @@ public class Controller : ControllerBase
 		m_CancelMode = CancelMode.NONE;
 
 		// Unetwork互換のタイムアウト
-		Leaderboard.Timer.Reset();
+		Timer.Reset();
 	}
 
 	//------------------
@@ -632,7 +632,7 @@ public class Controller : ControllerBase
 				m_Working = WorkingStat.SUCCEED;
 
 				// Unetowork互換のタイムアウト
-				Leaderboard.Timer.Start();
+				Timer.Start();
 				return true;
 			}
 			else
@@ -662,7 +662,7 @@ public class Controller : ControllerBase
 			m_LeaderboardScoresDownloaded.Set(result);
 
 			// Unetowork互換のタイムアウト
-			Leaderboard.Timer.Start();
+			Timer.Start();
 			return true;			
 		}
 	}
@@ -706,7 +706,7 @@ public class Controller : ControllerBase
 				// ランキングリストに追加
 				ScoreParam score = new ScoreParam();
 				score.Rank = dataGotten.m_nGlobalRank;
-				score.ScorePoint = Math.Min(ScoreMax, dataGotten.m_nScore);
+				score.ScorePoint = (int)Math.Min(ScoreMax, (ulong)dataGotten.m_nScore);
 				score.SteamIDUser = dataGotten.m_steamIDUser;
 				score.UserName = SteamFriends.GetFriendPersonaName(dataGotten.m_steamIDUser);
 				CurRankingList.Add(score);
@@ -747,7 +747,7 @@ public class Controller : ControllerBase
 		m_CancelMode = CancelMode.NONE;
 
 		// Unetwork互換のタイムアウト
-		Leaderboard.Timer.Reset();
+		Timer.Reset();
 		EndProcess();
 	}
 

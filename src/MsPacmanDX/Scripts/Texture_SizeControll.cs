@@ -347,17 +347,4 @@ public class TextureSize
 	}	
 }
 
-// 画像の種類と位置の組
-public struct PictureAdjust
-{
-	public TextureSize.eType type;
-	public int x;
-	public int y;
 
-	public PictureAdjust(TextureSize.eType t, int X, int Y)
-	{
-		type = t;
-		x = X;
-		y = Y;
-	}
-}

@@ -16,7 +16,7 @@ public class DllInterface
     [DllImport("Release_1")]    private static extern bool          roundselectGameStart            (uint player);
     [DllImport("Release_1")]    private static extern void			render                          ();
     [DllImport("Release_1")]    private static extern void	        getTextureInfo                  (ref TextureInfo info);
-    [DllImport("Release_1")]	private static extern void			getTexture						(out byte[] data);
+    [DllImport("Release_1")]	private static extern void			getTexture						(byte[] data);
     [DllImport("Release_1")]	private static extern ulong			getTextureSize                  ();
     [DllImport("Release_1")]    private static extern int			getSoundFreq					();
     [DllImport("Release_1")]    private static extern int			getSoundChannelCount            ();
@@ -47,7 +47,7 @@ public class DllInterface
     [DllImport("Release_1")]    private static extern void			initSaveData					();
     [DllImport("Release_1")]    private static extern ulong			getSaveDataSize					();
     [DllImport("Release_1")]    private static extern void			setSaveDataMemory				(byte[] pointer);
-    [DllImport("Release_1")]    private static extern void			getSaveDataMemory				(out byte[] ptr);
+    [DllImport("Release_1")]    private static extern void			getSaveDataMemory				(byte[] ptr);
     [DllImport("Release_1")]    private static extern bool			updateSaveDataMemory			();
 
     public static bool AccessInitialize()				{ return CreateGameModule();			}
@@ -81,7 +81,7 @@ public class DllInterface
         ulong textureSize = AccessGetTextureSize();
         if (textureSize > 0)
         {
-            getTexture(out data);
+            getTexture(data);
         }
     }
 
@@ -138,7 +138,7 @@ public class DllInterface
     public static void      AccessInitSaveData				()                  { initSaveData();							}
     public static ulong     AccessGetSaveDataSize			()                  { return getSaveDataSize();				}
     public static void      AccessSetSaveDataMemory		    (byte[] pointer)    { setSaveDataMemory(pointer);				}
-    public static void      AccessGetSaveDataMemory		    (byte[] ptr)        { getSaveDataMemory(out ptr);				}
+    public static void      AccessGetSaveDataMemory		    (byte[] ptr)        { getSaveDataMemory(ptr);				}
     public static bool      AccessUpdateSaveDataMemory		()                  { return updateSaveDataMemory();			}
 
     public static int       AccessGetDebugInfo              (int index)

@@ -55,7 +55,7 @@ public class SaveLoad {
 		GetSaveLoadControllerInstance ().Load (fileName,func);
 	}
 
-	public static void Delete(string fileName, SaveLoadControllerBase.SetDeleteFunc func ){
+	public static void Delete(string fileName, SaveLoadControllerBase.SetDeleteFunc func = null){
 		GetSaveLoadControllerInstance ().Delete (fileName,func);
 	}
 

@@ -193,3 +193,71 @@ public abstract class SaveLoadControllerBase : ISaveLoadController
 		m_queue.Clear ();
 	}
 }
+
+// PC版のセーブ ( Application.persistentDataPath 以下のファイル )
+public class SaveLoadController : SaveLoadControllerBase
+{
+	const int ERROR_DISK_FULL = 0x70;
+	const int ENOSPC = 28;
+
+	string GetPath()
+	{
+		return System.IO.Path.Combine(Application.persistentDataPath, m_fileName);
+	}
+
+	protected override void UpdateSave()
+	{
+		int result = 0;
+		try {
+			System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+			System.IO.File.WriteAllBytes(GetPath(), m_getSaveBuffer());
+		} catch (System.IO.IOException e) {
+			int code = e.HResult & 0xffff;
+			m_errorCode = (code == ERROR_DISK_FULL || code == ENOSPC) ? eErrorCode.NO_SPACE : eErrorCode.UNKNOWN;
+			result = (int)m_errorCode;
+			Debug.Log("save failed " + m_fileName + " : " + e.Message);
+		}
+		if (m_setSaveFunc != null) {
+			m_setSaveFunc(result);
+		}
+		EndProcess();
+	}
+
+	protected override void UpdateLoad()
+	{
+		byte[] bytes = null;
+		if (!System.IO.File.Exists(GetPath())) {
+			m_errorCode = eErrorCode.NO_FILE;
+		} else {
+			try {
+				bytes = System.IO.File.ReadAllBytes(GetPath());
+			} catch (System.Exception e) {
+				Debug.Log("load failed " + m_fileName + " : " + e.Message);
+			}
+			if (bytes == null || bytes.Length == 0) {
+				bytes = null;
+				m_errorCode = eErrorCode.FILE_BROKEN;
+			}
+		}
+		if (m_setLoadBuffer != null) {
+			m_setLoadBuffer(bytes, (int)m_errorCode);
+		}
+		EndProcess();
+	}
+
+	protected override void UpdateDelete()
+	{
+		int result = 0;
+		try {
+			System.IO.File.Delete(GetPath());
+		} catch (System.Exception e) {
+			m_errorCode = eErrorCode.UNKNOWN;
+			result = (int)m_errorCode;
+			Debug.Log("delete failed " + m_fileName + " : " + e.Message);
+		}
+		if (m_setDeleteFunc != null) {
+			m_setDeleteFunc(result);
+		}
+		EndProcess();
+	}
+}

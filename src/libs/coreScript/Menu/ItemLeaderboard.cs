@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Leaderboard;
-using MultiSave;
 
 public class ItemLeaderboard : ItemBase
 {

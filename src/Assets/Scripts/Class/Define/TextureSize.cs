@@ -57,6 +57,7 @@ public class TextureSize
 		MenuIndicator,
 		MenuIndicatorPushA,
         AccountName,      
+        MenuSelect0 = MenuItem_Right0,
     }
 
     static string[] adjustW = 
@@ -285,4 +286,19 @@ public class TextureSize
         }
         return false;
     }
+}
+
+// 画像の種類と位置の組
+public struct PictureAdjust
+{
+	public TextureSize.eType type;
+	public int x;
+	public int y;
+
+	public PictureAdjust(TextureSize.eType t, int X, int Y)
+	{
+		type = t;
+		x = X;
+		y = Y;
+	}
 }

@@ -41,6 +41,12 @@ public class ItemType
 		selectable18	,
 		selectable19	,
 		selectable_end	= selectable19,
+		screen_type		= type,
+		item_image		= text,
+		item_ex_image	= option,
+		root_image_pause	= pause,
+		indicator_image	= explain,
+		indicator_JP_image	= picture0,
 	};
 	
 	public const int selectable_max = 20;

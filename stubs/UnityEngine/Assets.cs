@@ -1,0 +1,135 @@
+// Stand-in for the Unity engine's assets and scene components (UnityEngine): text and textures,
+// meshes, camera, audio and the animator. Nothing is drawn or played: values are kept so the
+// scripts and the host can read them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; private set; }
+    }
+
+    public enum TextureFormat { ARGB32 = 5, RGBA32 = 4 }
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureWrapMode { Repeat, Clamp }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; protected set; }
+        public virtual int height { get; protected set; }
+        public FilterMode filterMode { get; set; }
+        public TextureWrapMode wrapMode { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        Color32[] m_pixels;
+
+        public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGBA32, bool mipmap = false)
+        {
+            this.width = width;
+            this.height = height;
+            m_pixels = new Color32[width * height];
+            name = "";
+        }
+
+        /// <summary>A texture read from a PNG file's header (size only).</summary>
+        internal static Texture2D FromPng(byte[] png, string name)
+        {
+            int w = png.Length >= 24 ? (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19] : 1;
+            int h = png.Length >= 24 ? (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23] : 1;
+            return new Texture2D(w, h) { name = name };
+        }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            m_pixels[y * width + x] = new Color32((byte)(color.r * 255), (byte)(color.g * 255), (byte)(color.b * 255), (byte)(color.a * 255));
+        }
+
+        public void SetPixels32(Color32[] colors) { Array.Copy(colors, m_pixels, Math.Min(colors.Length, m_pixels.Length)); }
+
+        public Color32[] GetPixels32() { return (Color32[])m_pixels.Clone(); }
+
+        public void Apply() { }
+    }
+
+    public class Material : Object
+    {
+        public Texture mainTexture { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Mesh : Object
+    {
+        public Vector2[] uv { get; set; }
+        public Color32[] colors32 { get; set; }
+    }
+
+    public class Renderer : Component
+    {
+        public Material material { get; set; } = new Material();
+        public bool enabled { get; set; } = true;
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; } = new Mesh();
+    }
+
+    public class Camera : Behaviour
+    {
+        public Color backgroundColor { get; set; }
+    }
+
+    public class AudioClip : Object
+    {
+        public int samples { get; private set; }
+        public int channels { get; private set; }
+        public int frequency { get; private set; }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool mute { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1.0f;
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string m_name;
+        public bool IsName(string name) { return m_name == name; }
+    }
+
+    /// <summary>The cursor animator: a trigger starts a short blink state that ends after a few frames.</summary>
+    public class Animator : Behaviour
+    {
+        public const int BlinkFrames = 8;
+        int m_blinkStart = int.MinValue;
+
+        public void SetTrigger(string name) { m_blinkStart = Time.frameCount; }
+
+        public bool IsInTransition(int layer) { return false; }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+        {
+            bool blink = Time.frameCount - m_blinkStart < BlinkFrames;
+            return new AnimatorStateInfo { m_name = blink ? "CursorAnimation.CursorBlink" : "CursorAnimation.Idle" };
+        }
+    }
+}
