@@ -104,10 +104,20 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1.0f;
-        public bool isPlaying { get; private set; }
+        int m_playFrame = -1;
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        /// <summary>Playing from Play until the clip's length has passed (no clip: nothing plays).</summary>
+        public bool isPlaying
+        {
+            get
+            {
+                if (m_playFrame < 0 || clip == null) return false;
+                return loop || clip.frequency <= 0 || (Time.frameCount - m_playFrame) * clip.frequency < clip.samples * 60L;
+            }
+        }
+
+        public void Play() { m_playFrame = Time.frameCount; }
+        public void Stop() { m_playFrame = -1; }
     }
 
     public struct AnimatorStateInfo
@@ -120,7 +130,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public const int BlinkFrames = 8;
-        int m_blinkStart = int.MinValue;
+        int m_blinkStart = -BlinkFrames;
 
         public void SetTrigger(string name) { m_blinkStart = Time.frameCount; }
 

@@ -497,6 +497,7 @@ public class SceneTop : MonoBehaviour
                 }
                 Text textAccountName = GameObject.Find("AccountText").GetComponent<Text>();
                 textAccountName.text = accountName;
+                textAccountName.enabled = true;
                 Debug.Log("Account name display : " + accountName );
             }
 		}
