@@ -1,4 +1,4 @@
-using Xunit;
+global using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
