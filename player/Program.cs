@@ -149,13 +149,19 @@ public static class Player
         return null;
     }
 
-    /// <summary>What is on screen: every enabled image and every enabled, non-empty text.</summary>
+    /// <summary>What is on screen: the arcade screen's place, every enabled image and every enabled, non-empty text.</summary>
     public static string Screen()
     {
         StringWriter w = new StringWriter();
         w.WriteLine("== " + Scene + " (frame " + Time.frameCount + ") ==");
         foreach (GameObject go in GameObject.All.Where(o => o.activeInHierarchy))
         {
+            if (go.GetComponent<MeshRenderer>() != null)
+            {
+                Transform t = go.transform;
+                w.WriteLine(string.Format(CultureInfo.InvariantCulture, "  [{0}] position ({1}, {2}) scale ({3}, {4}) rotation {5}",
+                    go.name, t.localPosition.x, t.localPosition.y, t.localScale.x, t.localScale.y, t.rotation.eulerAngles.z));
+            }
             foreach (RawImage image in go.GetComponents<RawImage>().Where(i => i.enabled))
             {
                 w.WriteLine("  [" + go.name + "] " + (image.texture != null ? image.texture.name : "-"));

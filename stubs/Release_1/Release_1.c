@@ -19,9 +19,12 @@
  *  - Achievement k latches when round k+1 is reached in the current game.
  *  - Texture: 64x64 RGBA frame (colour per mode, round-progress bar, lives).
  *  - Sound: 48 kHz stereo; silence, or a square tone while the sound test plays.
+ *  - Settings that reach the board (game settings, audio filter and reverb, the
+ *    sound test) are printed as "[Release_1] ..." lines, as a board's log would.
  */
 #include <stdint.h>
 #include <string.h>
+#include <stdio.h>
 
 #define FIRE_BIT        ((uint64_t)1 << 8)   /* PadDefine.Button.button1 */
 #define POINTS_PER_SHOT 100
@@ -102,6 +105,8 @@ static void reach_round(void)                /* best round and achievements */
     }
 }
 
+static void say(const char *what, int value) { printf("[Release_1] %s %d\n", what, value); fflush(stdout); }
+
 static int start_game(int32_t round)
 {
     memset(&g, 0, sizeof g);
@@ -112,6 +117,7 @@ static int start_game(int32_t round)
     g.prev_buttons = buttons;
     paused = 0;
     reach_round();
+    say("game start at round", round + 1);
     return 1;
 }
 
@@ -144,6 +150,7 @@ void update(void)
         g.lives = 0;
         g.playing = 0;
         record_game();
+        say("game over, score", (int)g.score);
     }
 }
 
@@ -201,14 +208,14 @@ int getSoundWaveBuffer(uint64_t sampleCount, int16_t *buf)
     }
     return 1;
 }
-int  setAudioFilterByEnum(int no)   { audio_filter = no; return 1; }
+int  setAudioFilterByEnum(int no)   { audio_filter = no; say("audio filter", no); return 1; }
 void setEnableReverbEffect(int on)  { reverb_on = on != 0; }
-void setReverbGain(int gain_wet)    { reverb_gain = gain_wet; }
-void setReverbTime(int time)        { reverb_time = time; }
+void setReverbGain(int gain_wet)    { reverb_gain = gain_wet; say("reverb gain", gain_wet); }
+void setReverbTime(int time)        { reverb_time = time; say("reverb time", time); }
 void setReverb_LR_Detune(int on)    { reverb_detune = on != 0; }
 int  getSoundTestNum(void)          { return SOUND_TESTS; }
-void setSoundTestPlay(int no)       { sound_test = (no >= 0 && no < SOUND_TESTS) ? no : -1; sound_phase = 0; }
-void setSoundTestStop(void)         { sound_test = -1; }
+void setSoundTestPlay(int no)       { sound_test = (no >= 0 && no < SOUND_TESTS) ? no : -1; sound_phase = 0; say("sound test play", sound_test); }
+void setSoundTestStop(void)         { if (sound_test >= 0) say("sound test stop", sound_test); sound_test = -1; }
 
 uint32_t getFrameCount(void)   { return g.frame; }
 float    getBuildVersion(void) { return 1.0f; }
@@ -242,6 +249,10 @@ void reflectGameSetting(void)
 {
     memcpy(applied, settings, sizeof settings);
     applied_count = setting_count;
+    printf("[Release_1] game settings");
+    for (int i = 0; i < applied_count; i++) printf(" %d", applied[i]);
+    printf("\n");
+    fflush(stdout);
     lives_setting = DEFAULT_LIVES;
     for (int i = 0; i < applied_count; i++)
         if (applied[i] >= 8 && applied[i] <= 11) lives_setting = applied[i] - 6;  /* DipSW_Life_2..5 */
