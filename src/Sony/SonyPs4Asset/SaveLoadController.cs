@@ -199,6 +199,7 @@ public class SaveLoadController : SaveLoadControllerBase
 {
 	const int ERROR_DISK_FULL = 0x70;
 	const int ENOSPC = 28;
+	const int HEADER_SIZE = 17;	// SaveLoad.GetData の枠 (版 1 + MD5 16)
 
 	string GetPath()
 	{
@@ -234,7 +235,7 @@ public class SaveLoadController : SaveLoadControllerBase
 			} catch (System.Exception e) {
 				Debug.Log("load failed " + m_fileName + " : " + e.Message);
 			}
-			if (bytes == null || bytes.Length == 0) {
+			if (bytes == null || bytes.Length < HEADER_SIZE) {
 				bytes = null;
 				m_errorCode = eErrorCode.FILE_BROKEN;
 			}

@@ -171,6 +171,7 @@ public class AchievementManager
                             break;
                         }
                         sceneGame.UnlockAchievement(j);
+                        SetUnlockedFlag(j);
                         result[i] = true;
                         updated = true;
                         break;
