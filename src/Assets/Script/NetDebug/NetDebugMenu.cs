@@ -74,8 +74,9 @@ public class NetDebugMenu : MonoBehaviour {
         HistoryInput.Init();
 
 		// ネットシステム作成
-		m_NetSystem = new NetSystem();
-		m_NetSystem.Start(true);
+		m_NetSystem = CommonSceneNetwork.GetNetSystem();
+		ProfileManager.Initialize();
+		ProfileManager.Update();
 		
 		//----------------------------------------------
         // 実績コントローラ初期化
