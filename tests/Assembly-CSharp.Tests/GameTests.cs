@@ -66,7 +66,8 @@ public class GameTests
         string output = run.Run(StartGame + Shots(10) + ToGameOver + ";Submit" + Shots(10) + ToGameOver);
 
         Assert.Single(Regex.Matches(output, @"StartUnlock\(0\)"));
-        Assert.Contains("SetAchievement(0:Achievement_0) succeed", output);
+        Assert.Matches(new Regex("SetAchievement\\(0:Achievement_0\\) succeed.*OnUserStatsStored.*AchievementController.EndUnlock", RegexOptions.Singleline), output);
+        Assert.Contains("Achievement_0", File.ReadAllText(Path.Combine(run.SteamDir, "steam-data.txt")));
         Assert.Contains("Achievement ID=0 is already unlocked", output);
     }
 

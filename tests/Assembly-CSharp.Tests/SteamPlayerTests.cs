@@ -79,16 +79,6 @@ public class SteamPlayerTests
     }
 
     [Fact]
-    public void ReachingRoundTwoUnlocksTheAchievementOnSteam()
-    {
-        var run = new PlayerRun { User = "Ann" };
-        string output = run.Run(PlayerRun.ToGame + ";Submit" + string.Concat(Enumerable.Repeat(";Shot;wait 3", 10)) + ";wait 10");
-
-        Assert.Matches(new Regex("SetAchievement\\(0:Achievement_0\\) succeed.*OnUserStatsStored.*AchievementController.EndUnlock", RegexOptions.Singleline), output);
-        Assert.Contains("Achievement_0", File.ReadAllText(Path.Combine(run.SteamDir, "steam-data.txt")));
-    }
-
-    [Fact]
     public void NetDebugButtonsDriveTheSteamControllers()
     {
         var run = new PlayerRun { User = "Ann" };
