@@ -108,14 +108,18 @@ public static class Player
         return GameObject.All.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>());
     }
 
+    static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
+
     static MethodInfo Find(Type type, string method)
     {
-        for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+        MethodInfo found;
+        if (s_methods.TryGetValue((type, method), out found)) return found;
+        for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
         {
-            MethodInfo m = type.GetMethods(Methods).FirstOrDefault(x => x.Name == method);
-            if (m != null) return m;
+            found = t.GetMethods(Methods).FirstOrDefault(x => x.Name == method);
         }
-        return null;
+        s_methods[(type, method)] = found;
+        return found;
     }
 
     static void Call(string method, params object[] args)

@@ -26,13 +26,10 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        Color32[] m_pixels;
-
         public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGBA32, bool mipmap = false)
         {
             this.width = width;
             this.height = height;
-            m_pixels = new Color32[width * height];
             name = "";
         }
 
@@ -44,22 +41,15 @@ namespace UnityEngine
             return new Texture2D(w, h) { name = name };
         }
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            m_pixels[y * width + x] = new Color32((byte)(color.r * 255), (byte)(color.g * 255), (byte)(color.b * 255), (byte)(color.a * 255));
-        }
-
-        public void SetPixels32(Color32[] colors) { Array.Copy(colors, m_pixels, Math.Min(colors.Length, m_pixels.Length)); }
-
-        public Color32[] GetPixels32() { return (Color32[])m_pixels.Clone(); }
-
+        // Nothing is drawn: the pixels are not kept.
+        public void SetPixel(int x, int y, Color color) { }
+        public void SetPixels32(Color32[] colors) { }
         public void Apply() { }
     }
 
     public class Material : Object
     {
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class Mesh : Object
@@ -71,7 +61,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material material { get; set; } = new Material();
-        public bool enabled { get; set; } = true;
     }
 
     public class MeshRenderer : Renderer { }
@@ -102,8 +91,6 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool mute { get; set; }
-        public bool loop { get; set; }
-        public float volume { get; set; } = 1.0f;
         int m_playFrame = -1;
 
         /// <summary>Playing from Play until the clip's length has passed (no clip: nothing plays).</summary>
@@ -112,7 +99,7 @@ namespace UnityEngine
             get
             {
                 if (m_playFrame < 0 || clip == null) return false;
-                return loop || clip.frequency <= 0 || (Time.frameCount - m_playFrame) * clip.frequency < clip.samples * 60L;
+                return clip.frequency <= 0 || (Time.frameCount - m_playFrame) * clip.frequency < clip.samples * 60L;
             }
         }
 

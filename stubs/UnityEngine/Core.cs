@@ -166,9 +166,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public int childCount { get { return m_children.Count; } }
-        public Transform GetChild(int index) { return m_children[index]; }
-
         public void SetParent(Transform p)
         {
             if (m_parent != null) m_parent.m_children.Remove(this);
