@@ -147,7 +147,15 @@ public static class Player
         MethodInfo m = script.GetType().GetMethod(method);
         ParameterInfo[] ps = m.GetParameters();
         if (ps.Length != args.Length) return "usage: click " + method + string.Concat(ps.Select(p => " " + p.ParameterType.Name));
-        object[] values = ps.Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        object[] values;
+        try
+        {
+            values = ps.Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        }
+        catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
+        {
+            return "click " + method + ": " + e.Message;
+        }
         m.Invoke(script, values);
         Frame();
         return null;

@@ -59,4 +59,19 @@ public class SaveLoadTests
         Assert.Null(bytes);
         Assert.Equal(SaveLoadControllerBase.eErrorCode.FILE_BROKEN, SaveLoad.GetErrorCode());
     }
+
+    [Fact]
+    public void SaveThatCannotBeWrittenIsReportedAndTheQueueGoesOn()
+    {
+        string path = NewDataPath();
+        Directory.CreateDirectory(Path.Combine(path, "file01.bin"));
+        SaveLoad.Create();
+        int saveResult = 99;
+        SaveLoad.Save(SaveLoad.GetGameFileName(), () => new byte[] { 1 }, r => saveResult = r);
+        var (_, result) = Load("file21.bin");
+
+        Assert.Equal((int)SaveLoadControllerBase.eErrorCode.UNKNOWN, saveResult);
+        Assert.Equal((int)SaveLoadControllerBase.eErrorCode.NO_FILE, result);
+        Assert.False(SaveLoad.IsWorking());
+    }
 }

@@ -55,7 +55,9 @@ public class SteamPlayerTests
         var run = new PlayerRun { User = "Ann" };
         SteamBoard.Seed(run.SteamDir, 20, 0);
         string open = PlayerRun.ToGame + OpenLeaderboard;
-        string[] screens = Screens(run.Run(open + ";Horizontal 1;wait 60;Horizontal 1;wait 60;Horizontal -1;wait 60"));
+        // Last: back out, in again, and out in the first frame the page takes input, while its download is pending.
+        string output = run.Run(open + ";Horizontal 1;wait 60;Horizontal 1;wait 60;Horizontal -1;wait 60;Cancel;wait 30;Submit;wait 6;Cancel;wait 30");
+        string[] screens = Screens(output);
         int first = Count(open);
 
         Assert.StartsWith("1 U01 ", Rows(screens[first]));
@@ -63,6 +65,8 @@ public class SteamPlayerTests
         Assert.EndsWith("20 U20 210", Rows(screens[first + 2]));
         Assert.Equal(Rows(screens[first + 2]), Rows(screens[first + 4]));
         Assert.Equal(Rows(screens[first]), Rows(screens[first + 6]));
+        Assert.DoesNotContain("Exception", output);
+        Assert.DoesNotContain("LeaderboardCursorRank", PlayerRun.LastScreen(output));
     }
 
     [Fact]
@@ -82,12 +86,13 @@ public class SteamPlayerTests
     public void NetDebugButtonsDriveTheSteamControllers()
     {
         var run = new PlayerRun { User = "Ann" };
-        string output = run.Run("click StartInitAchivement;wait 2;click UnlockAchievement;wait 5;click StartInitLeaderboard;wait 2"
+        string output = run.Run("click AddRankingPoint many;click StartInitAchivement;wait 2;click UnlockAchievement;wait 5;click StartInitLeaderboard;wait 2"
             + ";click AddRankingPoint 150;click StartUploadRankPoint;wait 5"
             + ";click StartDownloadTotalRankingList;wait 5;click StartDownloadMyRankingList;wait 5;click StartDownloadFriendRankingList;wait 5"
             + ";click AddDownloadTotalRankingPage 1;click StartDownloadTotalRankingList;wait 5"
             + ";click AddUploadPresenceId 1;click StartUploadPresence;wait 2;click SendScore;click ResetAchivement", "NetDebug");
 
+        Assert.Contains("click AddRankingPoint: ", output);
         Assert.Contains("OnUserStatsStored", output);
         Assert.Equal(3, Regex.Matches(output, "\\(1\\) name=Ann points=250").Count);
         Assert.Contains("start=16 end=30", output);

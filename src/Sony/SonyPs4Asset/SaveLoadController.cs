@@ -212,7 +212,7 @@ public class SaveLoadController : SaveLoadControllerBase
 		try {
 			System.IO.Directory.CreateDirectory(Application.persistentDataPath);
 			System.IO.File.WriteAllBytes(GetPath(), m_getSaveBuffer());
-		} catch (System.IO.IOException e) {
+		} catch (System.Exception e) {
 			int code = e.HResult & 0xffff;
 			m_errorCode = (code == ERROR_DISK_FULL || code == ENOSPC) ? eErrorCode.NO_SPACE : eErrorCode.UNKNOWN;
 			result = (int)m_errorCode;

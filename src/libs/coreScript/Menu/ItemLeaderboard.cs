@@ -380,6 +380,7 @@ public class ItemLeaderboard : ItemBase
 	public override void End( int next )
 	{
 		ResetDisplay();
+		m_isDownloading = false;
 
 		m_buttons.Clear();
 		m_arrowRankL.enabled = false;

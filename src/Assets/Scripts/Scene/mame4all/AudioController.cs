@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Runtime.CompilerServices;
 
 public class StreamBuffer
 {
@@ -20,6 +21,7 @@ public class StreamBuffer
     }
 
     //float(-1.0～1.0の型のデータを書き込み)
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void Write(float[] data, int length)
     {
         if (length > (BUFFER_SIZE - m_bufferedSize))
@@ -40,6 +42,7 @@ public class StreamBuffer
         m_cursorWrite = index;
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void Read(ref float[] data)
     {
         bool adjust = false;
