@@ -167,8 +167,7 @@ public class UserSettings
     public void SetParam(string str, int param, bool isSetWindowSize = true)
     {
         eCommon e = (eCommon)Enum.Parse(typeof(eCommon), str);
-        int ei = (int)e;
-        m_paramCommon[ei] = (byte)param;
+        m_paramCommon[(int)e] = (byte)param;
         switch (e)
         {
             case eCommon.posW:

@@ -190,7 +190,6 @@ public class UserSettingsManager
     /// <returns></returns>
     public static bool IsAdvantageSettings()
     {
-        bool flag = (GetParam(UserSettings.eCommon.isRoundSelect) > 0) ? true : false;
-        return flag;
+        return GetParam(UserSettings.eCommon.isRoundSelect) > 0;
     }
 }

@@ -652,8 +652,7 @@ public class SceneGame : MonoBehaviour
                     // ラウンド選択しない.
                     m_menuManager.SetStart(false, CSVReader.eMenuType.Game);
                     m_isSelectedRound = false;
-                    int round = m_round;
-                    m_arcadeController.StartGame(round);
+                    m_arcadeController.StartGame(m_round);
                 }
             }
         }
@@ -839,8 +838,7 @@ public class SceneGame : MonoBehaviour
     // ユーザープロフィールを開く.
     public void OpenUserProfile(Leaderboard.ScoreParam param)
     {
-        Leaderboard.ScoreParam sp = new Leaderboard.ScoreParam();
-        sp = param;
+        Leaderboard.ScoreParam sp = param;
         CommonSceneNetwork.GetLeaderboardController().StartOpenUserProfileGui(ref sp);
     }
     // リーダーボードのコントローラーを取得する.

@@ -398,7 +398,7 @@ public class SceneTop : MonoBehaviour
 		if( CommonSceneNetwork.GetAchievementController().IsWorking( ))		// アチーブメント作成中ならプログラム処理スルーパス
 		{
 			m_errorTime++;
-			if( m_errorTime > 300 )
+			if( m_errorTime > TIME_OUT )
 			{
 				m_errorMsg = "AchievementController " + CommonSceneNetwork.GetAchievementController().ErrorCode;
 				Debug.Log( m_errorMsg );

@@ -302,9 +302,7 @@ public class PadInput
 
 	public static bool IsInputPause()
 	{
-		bool	ret = IsInput("Pause");
-
-		return ret;
+		return IsInput("Pause");
 	}
 
 	public static bool IsAutoShotTitle(string title)

@@ -71,37 +71,37 @@ public class SaveLoad {
 
 		MD5CryptoServiceProvider provider = new MD5CryptoServiceProvider();
 
-		int	indivHeaderSize = 0;
+		int	position = 0;
 		int	indivEnd = 0;
-		byte		versionIndivHeaderSize = GetVersion (type);
+		byte		currentVersion = GetVersion (type);
 		int			commonHeaderSize = 1;
 
 		if (isSave) {
 			
 			byte [] md5 = provider.ComputeHash(buffer);
 			byte [] fileImage = new byte[commonHeaderSize + md5.Length + buffer.Length];
-			fileImage [indivHeaderSize++] = versionIndivHeaderSize;
+			fileImage [position++] = currentVersion;
 			for (int index = 0; index < md5.Length; index++) {
-				fileImage [indivHeaderSize++] = md5 [index];
+				fileImage [position++] = md5 [index];
 			}
 			for (int index = 0; index < buffer.Length; index++) {
-				fileImage [indivHeaderSize++] = (byte)(buffer [index] ^ 0xff);
+				fileImage [position++] = (byte)(buffer [index] ^ 0xff);
 			}
 			return fileImage;
 		}
-		byte	targetVersion = buffer [indivHeaderSize++];
-		if (targetVersion != versionIndivHeaderSize) {
-			UnityEngine.Debug.LogWarning ("save data version is not matched  file:" + targetVersion + " current:"  + versionIndivHeaderSize);
-			if (targetVersion < versionIndivHeaderSize) {
-				UnityEngine.Debug.Log("save data version is older than ROM version " + targetVersion + " " + versionIndivHeaderSize + " " + type.ToString());
-			}else if(targetVersion > versionIndivHeaderSize) {
-				UnityEngine.Debug.Log("save data version is newer than ROM version " + targetVersion + " " + versionIndivHeaderSize + " " + type.ToString());
+		byte	targetVersion = buffer [position++];
+		if (targetVersion != currentVersion) {
+			UnityEngine.Debug.LogWarning ("save data version is not matched  file:" + targetVersion + " current:"  + currentVersion);
+			if (targetVersion < currentVersion) {
+				UnityEngine.Debug.Log("save data version is older than ROM version " + targetVersion + " " + currentVersion + " " + type.ToString());
+			}else if(targetVersion > currentVersion) {
+				UnityEngine.Debug.Log("save data version is newer than ROM version " + targetVersion + " " + currentVersion + " " + type.ToString());
 			}
 		}
 
 		byte[] md5file = new byte[16];
 		for (int index = 0; index < md5file.Length; index++) {
-			md5file [index] = buffer [indivHeaderSize++];
+			md5file [index] = buffer [position++];
 		}
 		int indivCount = buffer.Length - md5file.Length - commonHeaderSize;
 		byte[] data = new byte[indivCount];
@@ -109,7 +109,7 @@ public class SaveLoad {
 			data [index] = 0;
 		}
 		for (int index = 0; index < indivCount; index++) {
-			data [index] = (byte)(buffer [indivHeaderSize++] ^ 0xff);
+			data [index] = (byte)(buffer [position++] ^ 0xff);
 		}
 
 		byte [] md5compute = provider.ComputeHash(data);
@@ -119,21 +119,21 @@ public class SaveLoad {
 				return null;
 			}
 		}
-		if (targetVersion != versionIndivHeaderSize && type == SaveLoad.eSaveFileType.SAVEFILE_SETTINGS) {
+		if (targetVersion != currentVersion && type == SaveLoad.eSaveFileType.SAVEFILE_SETTINGS) {
 
 			int	moveUnit = 0;
-			if (targetVersion == 1 && versionIndivHeaderSize == 3) {
+			if (targetVersion == 1 && currentVersion == 3) {
 				moveUnit = 2;
-			} else if (targetVersion == 3 && versionIndivHeaderSize == 1) {
+			} else if (targetVersion == 3 && currentVersion == 1) {
 				moveUnit = -2;
 			}
 
-			int	currentDataMax = (int)UserSettingsManager.GetParamAll().Length;
+			int	currentDataMax = UserSettingsManager.GetParamAll().Length;
 			byte[] build = new byte[currentDataMax];
 			Debug.Log ("in GetData data.Length : " + data.Length + " currentData.Length : " + build.Length);
 			int	index = 0;
 			int index2 = 0; // data side 
-			if ( targetVersion == 1 && versionIndivHeaderSize == 3){		
+			if ( targetVersion == 1 && currentVersion == 3){		
 				while ( index2 < ( 18 -  moveUnit) ) 
 				{
 					build [index++] = data [index2++];
@@ -144,7 +144,7 @@ public class SaveLoad {
 				while (index < build.Length) {
 					build [index++] = data [index2++];
 				}
-			}else if ( targetVersion == 3 && versionIndivHeaderSize == 1 ){
+			}else if ( targetVersion == 3 && currentVersion == 1 ){
 				while (index < 18) 
 				{
 					build [index++] = data [index2++];

@@ -31,12 +31,12 @@ public class SuspendAndResume {
 	}
 	public static bool ProcessResume(){
 		ProfileManager.ProcessChangeUserOrController ();
-		bool	returnValue = false;
+		bool	isUserChanged = false;
 		ulong currentid = ProfileManager.GetCurrentId ();
 		Debug.Log ("in ProcessResume:previd=" + preCurrentId + " currentid=" + currentid);
 		if (currentid != preCurrentId) {
-			returnValue = true;
+			isUserChanged = true;
 		}
-		return !returnValue;
+		return !isUserChanged;
 	}
 }

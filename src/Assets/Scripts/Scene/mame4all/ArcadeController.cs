@@ -30,7 +30,7 @@ public class ArcadeController {
 
     bool m_isPause;
 
-    private bool[] m_achievements = new bool[23];
+    private bool[] m_achievements = new bool[AchievementManager.ACHIEVEMENT_MAX];
 
     bool m_isUseSuspendData;
 
@@ -501,19 +501,19 @@ public class ArcadeController {
             m_arrivalRound = arrivalRound;
 
             int roundMax = GetRoundDisplayMax() - 1;
-            int arrivalRound2 = arrivalRound + 1;
+            int displayRound = arrivalRound + 1;
             float progress = 0.0f;
 
-            if (arrivalRound2 >= roundMax)
+            if (displayRound >= roundMax)
             {
                 progress = 100.0f;
             }
             else
             {
-                progress = ((float)arrivalRound2 / (float)roundMax) * 100.0f;
+                progress = ((float)displayRound / (float)roundMax) * 100.0f;
             }
 
-            Debug.Log("Arrival Round update "+ arrivalRound + "  " + arrivalRound2 + "/" + roundMax + " = " + progress);
+            Debug.Log("Arrival Round update "+ arrivalRound + "  " + displayRound + "/" + roundMax + " = " + progress);
             m_sceneGame.SetStatsGameProgress(progress);
         }
     }

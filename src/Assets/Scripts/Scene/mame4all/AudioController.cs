@@ -48,7 +48,6 @@ public class StreamBuffer
         bool adjust = false;
 
         int length = data.Length;
-        int length2 = m_bufferedSize - length;
 
         if (length > m_bufferedSize)
         {
@@ -74,7 +73,7 @@ public class StreamBuffer
 
         // 読み書きポインタの重複部分のサンプル数を求める。
         int len = 0;
-        int readPos2 = (m_cursorRead + length) % BUFFER_SIZE;
+        int readEndPos = (m_cursorRead + length) % BUFFER_SIZE;
 
         if (m_cursorRead < m_cursorWrite)
         {
@@ -83,26 +82,26 @@ public class StreamBuffer
                 len = m_cursorRead + length - m_cursorWrite;
             }
         }
-        else if (m_cursorRead > readPos2 && m_cursorRead > m_cursorWrite
-            && readPos2 > m_cursorWrite)
+        else if (m_cursorRead > readEndPos && m_cursorRead > m_cursorWrite
+            && readEndPos > m_cursorWrite)
         {
-            len = readPos2 - m_cursorWrite;
+            len = readEndPos - m_cursorWrite;
         }
 
         // 重複部分が発生している場合
         int posR = m_cursorRead;
         int posW = 0;
-        int bufferSizeHalf = length - len;
-        if (bufferSizeHalf > 0)
+        int firstPartLength = length - len;
+        if (firstPartLength > 0)
         {
             // まず前段
-            for (int i = 0; i < bufferSizeHalf; i++)
+            for (int i = 0; i < firstPartLength; i++)
             {
                 data[posW] = m_buffer[posR];
                 posR = (posR + 1) % BUFFER_SIZE;
                 posW++;
             }
-            length -= bufferSizeHalf;
+            length -= firstPartLength;
         }
 
         // 後段
@@ -200,21 +199,21 @@ public class AudioController : MonoBehaviour
                 int length = sampleCount * STEREO_CHANNELS;
 
                 //Prevent GC.
-                float[] data2 = m_bufferDllToUnity;
+                float[] data = m_bufferDllToUnity;
                 if (length > m_bufferDllToUnity.Length)
                 {
-                    data2 = new float[length];
+                    data = new float[length];
                 }
 
                 // ゲームからサウンドデータを取得する
-                GetSoundData(data2, sampleCount);
+                GetSoundData(data, sampleCount);
 
                 // ゲームから取得した処理をしたサンプルをRequestedに足しこむ
                 m_samplesRequiredToGame += sampleCount;
 
                 if (!m_isMute)
                 {
-                    m_streamBuffer.Write(data2, length);
+                    m_streamBuffer.Write(data, length);
                     if (!m_audioSource.isPlaying)
                     {
                         m_audioSource.Play();
@@ -247,9 +246,9 @@ public class AudioController : MonoBehaviour
         }
         m_isEnableStream = true;
 
-        if (channels > 2)
+        if (channels > STEREO_CHANNELS)
         {
-            float[] src = new float[data.Length / channels * 2];
+            float[] src = new float[data.Length / channels * STEREO_CHANNELS];
             m_streamBuffer.Read(ref src);
             int posDst = 0;
             int posSrc = 0;

@@ -140,47 +140,47 @@ public class DipswDigdug : Dipsw
 
 		if (IsMatch(name, "Extend"))
 		{
-			select = 0;
+			select = (int)eDipSW.DipSW_Extend_A;
 		}
 		else if (IsMatch(name, "Lives"))
 		{
-			select = 8;
+			select = (int)eDipSW.DipSW_Life_1;
 		}
 		else if (IsMatch(name, "Continue"))
 		{
-			select = 12;
+			select = (int)eDipSW.DipSW_Continue_On;
 		}
 		else if (IsMatch(name, "SoundAttract"))
 		{
-			select = 14;
+			select = (int)eDipSW.DipSW_AttractSound_On;
 		}
 		else if (IsMatch(name, "SelfTestScreen"))
 		{
-			select = 16;
+			select = (int)eDipSW.Extend_SW_SelfTestScreen_On;
 		}
 		else if (IsMatch(name, "PlayMode"))
 		{
-			select = 18;
+			select = (int)eDipSW.Extend_SW_PlayMode_Normal;
 		}
 		else if (IsMatch(name, "CoinSystem"))
 		{
-			select = 20;
+			select = (int)eDipSW.Extend_SW_CoinSystem_Normal;
 		}
 		else if (IsMatch(name, "Bug256"))
 		{
-			select = 22;
+			select = (int)eDipSW.Extend_SW_Stage256Bugfix_On;
 		}
 		else if (IsMatch(name, "Version"))
 		{
-			select = 24;
+			select = (int)eDipSW.Extend_SW_Version_Old;
 		}
 		else if (IsMatch(name, "Bug100"))
 		{
-			select = 26;
+			select = (int)eDipSW.Extend_SW_StageAfter100Bugfix_On;
 		}
 		else if (IsMatch(name, "OldVersionFix"))
 		{
-			select = 28;
+			select = (int)eDipSW.Extend_SW_OldVersionBugfix_On;
 		}
 
 		if (select < 0) {
