@@ -128,10 +128,10 @@ public class MenuManager
 	private void CollectItems( int selected )
 	{
 		m_panelPage.SetActive( true );
-		int maxTestButtons = m_panelPage.GetComponentsInChildren<Button>().Length;
+		int buttonCount = m_panelPage.GetComponentsInChildren<Button>().Length;
 		m_buttonList = m_panelPage.GetComponentsInChildren<Button>();
 		int count;
-		for( count = 0; count < maxTestButtons; count++ )
+		for( count = 0; count < buttonCount; count++ )
 		{
 			m_buttonList[count].enabled = false;
 			m_buttonList[count].GetComponentInChildren<Text>().text = string.Empty;
@@ -214,7 +214,7 @@ public class MenuManager
 				int index = (int)ItemType.eType.item_ex_image;
 				if (graphics [index] != null) {
 					if (graphics [index].CompareTo (string.Empty) != 0) {
-						var fileName = (string)graphics [index];
+						var fileName = graphics [index];
 						if (Platform.IsPS4 () && Destination.IsJP ()) {
 							if (isScreenAdjusting) {
 								fileName += "_JP";
@@ -269,7 +269,7 @@ public class MenuManager
 							break;
 						}
 
-						fileName = (string)graphics[index];
+						fileName = graphics[index];
 						//UPDATED IMAGE START
 						if (fileName.Equals ("game_paus_item_001")) {
 							var isCurrent = ProfileManager.IsCurrent ();
@@ -282,7 +282,7 @@ public class MenuManager
 						//UPDATED IMAGE END
 
 						string texPath01 = FilePath.ConvertTextures (Title.GetName (), fileName);
-						Texture2D itemPause = (Texture2D)Resources.Load (texPath01) as Texture2D;
+						Texture2D itemPause = (Texture2D)Resources.Load (texPath01);
 						RawImage ri = GameObject.Find ("ItemsImage").GetComponent<RawImage> ();
 						ri.texture = itemPause;
 						ri.enabled = true;
@@ -292,7 +292,7 @@ public class MenuManager
 						{
 							string fileName01 = "menu" + m_maxItems;
 							texPath01 = FilePath.ConvertTextures ( "TitleCommon" , fileName01 );
-							itemPause = ( Texture2D )Resources.Load ( texPath01 ) as Texture2D;
+							itemPause = ( Texture2D )Resources.Load ( texPath01 );
 
 							if (itemPause)
 							{
@@ -359,7 +359,7 @@ public class MenuManager
 					RawImage ri = GameObject.Find ("ItemsImageBackR").GetComponent<RawImage> ();
 					string fileName01 = "menu" + m_maxSelectItem + "_R";
 					string texPath01 = FilePath.ConvertTextures ( "TitleCommon" , fileName01 );
-					Texture2D itemPause = ( Texture2D )Resources.Load ( texPath01 ) as Texture2D;
+					Texture2D itemPause = ( Texture2D )Resources.Load ( texPath01 );
 					
 					if ( itemPause )
 					{

@@ -33,8 +33,8 @@ public class ItemExec : ItemBase
 	public ItemExec( string[] data, MenuManager menuManager )
 	: base( data, menuManager )
 	{
-		m_execType = data[12];
-		m_confirmFileName = data[13];
+		m_execType = ItemType.Get( data, ItemType.eType.exec_type );
+		m_confirmFileName = ItemType.Get( data, ItemType.eType.exec_confirm );
 
 		GameObject sceneGame = GameObject.Find( "Scene" );
 		if( sceneGame )
@@ -176,9 +176,9 @@ public class ItemExec : ItemBase
 			{
 				if( m_execType.CompareTo( eType.SuspendGame.ToString() ) == 0 )
 				{
-					bool isProc = ProfileManager.IsCurrent();
+					bool isCurrent = ProfileManager.IsCurrent();
 					bool isSave = SaveLoad.bEnableSaving;
-					if( !isProc || !isSave ) return;
+					if( !isCurrent || !isSave ) return;
 				}
 				
 				if( m_confirmFileName.CompareTo(string.Empty) != 0)

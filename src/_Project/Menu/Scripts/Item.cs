@@ -125,7 +125,7 @@ public class Item : MonoBehaviour
 
 	public void Add(string[] data, int no, MenuManager menuManager)
 	{
-		string itemType = data[1];
+		string itemType = ItemType.Get(data, ItemType.eType.type);
 		if (itemType != null) {
 			Dictionary<string, int> itemTypeDictionary = new Dictionary<string, int>(7)
 			{
@@ -137,10 +137,10 @@ public class Item : MonoBehaviour
 				{"exec",		5}, 
 				{"leaderboard", 6}
 			};
-			int itemtTypeID = 0;
-			if (itemTypeDictionary.TryGetValue(itemType, out itemtTypeID)) {
+			int itemTypeID = 0;
+			if (itemTypeDictionary.TryGetValue(itemType, out itemTypeID)) {
 
-				switch (itemtTypeID) {
+				switch (itemTypeID) {
 				    case 0: m_item = new ItemLink(data, menuManager);			break;
 				    case 1: m_item = new ItemSelect(data, no, menuManager);			break;
 				    case 2: m_item = new ItemSelectRound(data, no, menuManager);	break;

@@ -17,7 +17,7 @@ public class ItemBase
         m_explainImage.enabled = false;
         m_gradationImage.enabled = false;
 
-        m_explainFileName = data[6];
+        m_explainFileName = ItemType.Get(data, ItemType.eType.explain);
     }
 
     public virtual void Update(Item item)

@@ -60,7 +60,7 @@ public class ItemLeaderboard : ItemBase
 
 		List<string> names = new List<string>();
 		int dataIndex = DATA_INDEX_TEXTURE;
-		int dataEnd = dataIndex + 5;
+		int dataEnd = dataIndex + ItemType.pictures_max;
 		for( int i = dataIndex ;i < dataEnd ;i ++ )
 		{
 			string name = ItemType.Get(data,i);
@@ -189,9 +189,9 @@ public class ItemLeaderboard : ItemBase
 			}
 		}
 
-		bool isSigninError= CommonSceneNetwork.GetNetSystem().IsSignedIn();
-		Debug.Log("in Download isSignedIn : "+isSigninError);
-		if( !isSigninError )
+		bool isSignedIn= CommonSceneNetwork.GetNetSystem().IsSignedIn();
+		Debug.Log("in Download isSignedIn : "+isSignedIn);
+		if( !isSignedIn )
 		{
 			m_sceneGame.GetConfirmError().Open(ConfirmError.eType.LEADERBOARD_NOTSIGNEDIN,null);
 			return true;
@@ -455,8 +455,7 @@ public class ItemLeaderboard : ItemBase
 			new Vector2( 0, -377 ),
 			new Vector2( 0, -417 ),
 		};
-		Vector2 one = new Vector2( pos[rank].x, pos[rank].y );
-		m_cursorRank.GetComponent<RectTransform>().anchoredPosition =one;
+		m_cursorRank.GetComponent<RectTransform>().anchoredPosition = pos[rank];
 		
 	}
 	bool SetTempPage( int page )
@@ -525,7 +524,7 @@ public class ItemLeaderboard : ItemBase
 			bool isNodataReturn = false;
 			bool isResetReturn = false;
 
-			ScoreParam[] players = new ScoreParam[(int)RANK_IN_PAGE_MAX]; 
+			ScoreParam[] players = new ScoreParam[RANK_IN_PAGE_MAX]; 
 			for( int i = 0; i < players.Length ; i++){
 				players[i] = new ScoreParam ();
 			}
@@ -639,17 +638,17 @@ public class ItemLeaderboard : ItemBase
 
 				players [RANK_CENTER_INDEX] = scoreParams [myAccountIndex];
 				SetRank (RANK_CENTER_INDEX);
-				int num = RANK_CENTER_INDEX - 1;
+				int slotAbove = RANK_CENTER_INDEX - 1;
 				for (int i = myAccountIndex - 1; i >= 0; i--) {
-					players [num] = scoreParams [i];
-					num --;
+					players [slotAbove] = scoreParams [i];
+					slotAbove --;
 				}
-				int num2 = RANK_CENTER_INDEX + 1;
+				int slotBelow = RANK_CENTER_INDEX + 1;
 				for (int i = myAccountIndex + 1; i < myAccountIndex + 1 + RANK_CENTER_INDEX; i++) {
 					if (i < scoreParams.Count) {
-						players [num2] = scoreParams [i];
+						players [slotBelow] = scoreParams [i];
 					}
-					num2++;
+					slotBelow++;
 				}
 				SetRankCursorPos (myAccountIndex);
 

@@ -39,12 +39,12 @@ public class ItemPicture : ItemBase
 		List<string> names = new List<string>();
 
 		int dataIndex = DATA_INDEX_TEXTURE;
-		int dataEnd = dataIndex + 5;
+		int dataEnd = dataIndex + ItemType.pictures_max;
 
 		if(ItemType.Get(data,DATA_INDEX_TEXTURE_EX).CompareTo(string.Empty)!=0 )
 		{
 			dataIndex = DATA_INDEX_TEXTURE_EX;
-			dataEnd = dataIndex + 20;
+			dataEnd = dataIndex + ItemType.selectable_max;
 		}
 
 

@@ -73,7 +73,7 @@ public class ItemSelect : ItemBase
 		
 		// UIの位置調整
 		m_image = m_menuManager.GetImageSelect( no );
-		GetDisplayText( m_select );
+		SetDisplayText( m_select );
 		
 		{
 			TextureSize.AdjustXY( m_image, TextureSize.eType.MenuSelect0 + no );
@@ -101,7 +101,7 @@ public class ItemSelect : ItemBase
 		{
 			// 明示設定の数があり延長選択
 			m_isSelectOther = isOther;
-			GetDisplayText( m_select );
+			SetDisplayText( m_select );
 		}
 	}
 
@@ -110,7 +110,7 @@ public class ItemSelect : ItemBase
 		return m_explicitCount > 0;
 	}
 
-	private void GetDisplayText( int select )
+	private void SetDisplayText( int select )
 	{
 		int setSelect = select;
 
@@ -209,7 +209,7 @@ public class ItemSelect : ItemBase
 			}
 			
 			// 項目の内容を上下アイテム選択と連動させる
-			GetDisplayText( m_select );
+			SetDisplayText( m_select );
 		}
 		else
 		if( isInputDown )
@@ -359,7 +359,7 @@ public class ItemSelect : ItemBase
 	{
 		m_select = GetSelect();
 		
-		GetDisplayText( m_select );
+		SetDisplayText( m_select );
 	
 		SetLivesChanged( false );
 	}

@@ -36,10 +36,10 @@ public class ItemSelectRound : ItemBase
 		
 		// 一番上が選択された状態
 		m_select = m_textList.Count - 1;
-		GetDisplayText( m_select );
+		SetDisplayText( m_select );
 	}
 
-	private void GetDisplayText( int select )
+	private void SetDisplayText( int select )
 	{
 		string text = m_textList[ select ];
 		
@@ -86,7 +86,7 @@ public class ItemSelectRound : ItemBase
 				}
 				
 				// 項目の内容を上下アイテム選択と連動させる
-				GetDisplayText( m_select );
+				SetDisplayText( m_select );
 			}
 	
 			// 変更
@@ -109,12 +109,12 @@ public class ItemSelectRound : ItemBase
 		// UIの位置調整
 		{
 			RawImage image = GameObject.Find( "ItemsImage" ).GetComponent<RawImage>();
-			image.transform.position = (Vector2)new Vector2( 0.0f, 0.0f );
+			image.transform.position = new Vector2( 0.0f, 0.0f );
 			TextureSize.AdjustXY( image, TextureSize.eType.FullHD );
 		}
 		
 		{
-			GameObject.Find( "NumberText" ).transform.position = (Vector2)new Vector2( 0.0f, 0.0f );
+			GameObject.Find( "NumberText" ).transform.position = new Vector2( 0.0f, 0.0f );
 
 			GameObject.Find( "NumberText" ).GetComponent<Text>().enabled = true;
 		}

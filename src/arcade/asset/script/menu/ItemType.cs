@@ -64,7 +64,6 @@ public class ItemType
 	
 	public static string Get( string[] array, int type )
 	{
-		int id = type;
-		return array[ id ];
+		return array[ type ];
 	}
 }
