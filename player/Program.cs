@@ -1,4 +1,4 @@
-// The start: does the Unity player's part. Builds the scene's objects, runs frames at 60 per
+// The player: does the Unity player's part. Builds the scene's objects, runs frames at 60 per
 // second of game time (Awake, Start, then Update each frame, OnDestroy on unload), loads the
 // scene that Application.LoadLevel asks for, and takes typed commands from standard input.
 using System;

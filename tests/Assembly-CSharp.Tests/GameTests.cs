@@ -2,7 +2,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
-/// <summary>The game scene's jobs, played in the player against the emulator stand-in.</summary>
+/// <summary>The game scene's features, played in the player against the emulator stand-in.</summary>
 public class GameTests
 {
     // From the logo to the wait screen, then Submit starts a game.

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 
-/// <summary>Runs the start (player) in its own process with typed commands, as a person would.</summary>
+/// <summary>Runs the player in its own process with typed commands, as a person would.</summary>
 public class PlayerRun
 {
     public string DataPath { get; } = Path.Combine(Path.GetTempPath(), "agstest-" + Guid.NewGuid().ToString("N"));

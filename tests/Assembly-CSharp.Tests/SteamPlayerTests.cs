@@ -1,6 +1,6 @@
 using System.Text.RegularExpressions;
 
-/// <summary>The Steam jobs tried in the player, each run in its own process.</summary>
+/// <summary>The Steam features tried in the player, each run in its own process.</summary>
 public class SteamPlayerTests
 {
     /// <summary>From the wait screen: a game with that many fire presses (100 points each), to game over.</summary>
