@@ -32,8 +32,7 @@ public class AchievementController : AchievementControllerBase
 
     string GetAchievementLabel(uint id)
     {
-        string label = "Achievement_" + id;
-        return label;
+        return "Achievement_" + id;
     }
 
     protected override void UpdateInitialize()

@@ -77,7 +77,7 @@ public class NetSystem
 			Debug.Log("SteamAPI_Init failure.");
 		}
 
-		// StemManager初期化
+		// SteamManager初期化
 		bool isInit = SteamManager.Initialized;
 		Debug.Log("SteamManager.Initialized : " + isInit);
 

@@ -8,7 +8,7 @@ namespace Leaderboard
 public class Controller : ControllerBase
 {
 	//------------------------
-	// defineduud
+	// define
 	private enum UploadPointPhase
 	{
 		INIT,

@@ -37,9 +37,7 @@ public abstract class NetTimerBase : INetTimer
         // エポック時間の取得
         DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         DateTime lTime = DateTime.UtcNow;
-        ulong Time = (ulong)lTime.Subtract(Epoch).TotalMilliseconds;
-
-        return Time;
+        return (ulong)lTime.Subtract(Epoch).TotalMilliseconds;
     }
     #endregion
 

@@ -67,7 +67,6 @@ public class FilePath
     private static bool ExistsFilePath(string path, string file)
     {
         // Resourcesフォルダへの相対パスで指定
-        bool r = Resources.Load(path + file) != null;
-        return r;
+        return Resources.Load(path + file) != null;
     }
 }
