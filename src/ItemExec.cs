@@ -127,6 +127,7 @@ public class ItemExec : ItemBase
 		bool result = DllInterface.AccessGetStateData( stateData );
 		if( result == false ){
 			Debug.LogWarning( "suspend failed" );
+			return null;
 		}
 
 		//アチーブのフラグ

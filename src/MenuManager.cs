@@ -555,6 +555,7 @@ public class MenuManager
 
 		if (m_isInprogress == false && isStart == true) {
 			SetNextPage (ROOT_PAGE, true);
+			m_pageHistory.Clear ();
 		} else if (m_isInprogress == true && isStart == false) {
 			if (m_buttonList != null) {
 				foreach (Button button in m_buttonList) {

@@ -155,7 +155,7 @@ public class UserSettings
     {
         int value = 0;
         // ゲーム進行は他プレイヤーがいても戦's
-        MenuManager.GetDefaultValue(eCommon.isRoundSelect.ToString());
+        value = MenuManager.GetDefaultValue(eCommon.isRoundSelect.ToString());
         SetParam(eCommon.isRoundSelect.ToString(), value, true);
     }
 

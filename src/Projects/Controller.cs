@@ -466,7 +466,7 @@ public class Controller : ControllerBase
 
 		SteamAPICall_t result = SteamUserStats.FindLeaderboard(LabelName);
 
-		if (result.Equals(0))
+		if (result == SteamAPICall_t.Invalid)
 		{
 			Debug.Log("begin FindLeaderboard failure\n");
 			ErrorCode = ControllerBase.ErrorId.REGISTER_API_FAILURE;
@@ -529,7 +529,7 @@ public class Controller : ControllerBase
 		int[] scoreDetails = new int[0] { };
 
 		SteamAPICall_t result = SteamUserStats.UploadLeaderboardScore(m_LeaderBoardHandle, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, scorePoint, scoreDetails, 0);
-		if (result.Equals(0))
+		if (result == SteamAPICall_t.Invalid)
 		{
 			Debug.Log("RegisterUploadPoint(" + scorePoint + ") failure\n");
 			ErrorCode = ControllerBase.ErrorId.REGISTER_API_FAILURE;
@@ -649,7 +649,7 @@ public class Controller : ControllerBase
 		}
 
 		SteamAPICall_t result = SteamUserStats.DownloadLeaderboardEntries(m_LeaderBoardHandle, dataRequest, rankStart, rankEnd);
-		if (result.Equals(0))
+		if (result == SteamAPICall_t.Invalid)
 		{
 			Debug.Log("RegisterDownloadRankingList() failure\n");
 			ErrorCode = ControllerBase.ErrorId.REGISTER_API_FAILURE;
@@ -793,6 +793,7 @@ public class Controller : ControllerBase
 		// Online ID表示
 		string IdType = "steamid";
 		CSteamID steamIdUser = OpenProfileParam.SteamIDUser;
+		m_Working = WorkingStat.WORKING;
 		SteamFriends.ActivateGameOverlayToUser(IdType, steamIdUser);
 	}
 

@@ -242,8 +242,8 @@ int  getAchievementStatus(uint32_t k)   { return k < ACH_COUNT && (ach_status >>
 void clearAchievementStatus(uint32_t k) { if (k < ACH_COUNT) ach_status &= ~((uint64_t)1 << k); }
 
 void initGameSetting(void)        { setting_count = 0; }
-void getGameSettingDefault(int **ptr) { if (ptr) *ptr = NULL; }
-void getGameSettingCurrent(int **ptr) { if (ptr) *ptr = NULL; }
+void getGameSettingDefault(int *ptr) { (void)ptr; }   /* this board keeps no default list */
+void getGameSettingCurrent(int *ptr) { if (ptr) memcpy(ptr, applied, applied_count * sizeof(int)); }
 void addGameSetting(int setting)  { if (setting_count < SETTING_MAX) settings[setting_count++] = setting; }
 void reflectGameSetting(void)
 {

@@ -152,7 +152,7 @@ public class TextureSize
 			    ret.y = (float) resY * 133f / 1080f;          
                 break;
 		    case TextureSize.eType.MenuIndicatorPushAB:
-			    ret.x = (float) resX * 148f / 1908f;          // Raw Image 領域の指定
+			    ret.x = (float) resX * 148f / 1920f;          // Raw Image 領域の指定
 			    ret.y = (float) resY * 148f / 1080f; 
 			    break;
         
@@ -280,7 +280,7 @@ public class TextureSize
 			    ySmall = yRate * 130f / 1080f;
                 break;
 		    case TextureSize.eType.MenuIndicatorPushAB:
-			    xSmall = xRate * 148f / 1908f;          // Raw Image 領域の指定
+			    xSmall = xRate * 148f / 1920f;          // Raw Image 領域の指定
 			    ySmall = yRate * 148f / 1080f;
 			    break;
 

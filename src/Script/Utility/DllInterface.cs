@@ -37,8 +37,8 @@ public class DllInterface
     [DllImport("Release_1")]    private static extern bool          getAchievementStatus            (uint achievement_no);
     [DllImport("Release_1")]    private static extern void          clearAchievementStatus          (uint achievement_no);
     [DllImport("Release_1")]    private static extern void          initGameSetting                 ();
-    [DllImport("Release_1")]    private static extern void			getGameSettingDefault			(out int[] ptr);
-    [DllImport("Release_1")]    private static extern void			getGameSettingCurrent			(out int[] ptr);
+    [DllImport("Release_1")]    private static extern void			getGameSettingDefault			(int[] ptr);
+    [DllImport("Release_1")]    private static extern void			getGameSettingCurrent			(int[] ptr);
     [DllImport("Release_1")]    private static extern void			addGameSetting					(int setting);
     [DllImport("Release_1")]    private static extern void			reflectGameSetting				();
 	[DllImport("Release_1")]    private static extern int			getArrivalRound					();
@@ -123,8 +123,8 @@ public class DllInterface
     public static void      AccessClearAchievementStatus    (uint achievement_no) { clearAchievementStatus(achievement_no); }
 
     public static void      AccessInitGameSetting           ()                  { initGameSetting(); }
-    public static void		AccessGetGameSettingDefault		(int[] ptr)			{ getGameSettingDefault(out ptr);   Debug.LogWarning("Do not use getGameSettingDefault()");}
-    public static void      AccessGetGameSettingCurrent     (int[] ptr)         { getGameSettingCurrent(out ptr); }
+    public static void		AccessGetGameSettingDefault		(int[] ptr)			{ getGameSettingDefault(ptr);   Debug.LogWarning("Do not use getGameSettingDefault()");}
+    public static void      AccessGetGameSettingCurrent     (int[] ptr)         { getGameSettingCurrent(ptr); }
     public static void      AccessAddGameSetting	        (int setting)       { addGameSetting(setting); }
     public static void      AccessReflectGameSetting        ()                  { reflectGameSetting(); }
     public static int       AccessGetArrivalRound           ()                  { return getArrivalRound(); }

@@ -30,7 +30,7 @@ public class SavingIcon : MonoBehaviour {
 		{
 			// 大きく
 			m_icon.rectTransform.sizeDelta = new Vector2( 100 , 100 );
-			m_icon.transform.Translate( new Vector2 ( 0,0) );
+			m_icon.rectTransform.anchoredPosition = new Vector2( 0, 0 );
 		}
 	}
 

@@ -215,6 +215,10 @@ public class ConfirmError : MonoBehaviour
 
 			if (prior_new > prior_now) {
 				// 入れ替え.
+				if (m_eType == eType.SAVING_MESSAGE) {
+					m_savingIcon.SetSize(false);
+					m_savingIcon.End ();
+				}
 				if (m_funcCloseWindow != null) {
 					m_funcCloseWindow ();
 				}

@@ -129,14 +129,15 @@ public class AchievementManager
 		bool updated = false;
 
 		// スタッツ送信フラグが立っている場合は時間経過を見て解除する.
-		if ((m_unlockedFlags & 2) != 0)
+		int statsFlag = STATS_FLAG << ACHIEVEMENT_NUM;
+		if ((m_unlockedFlags & statsFlag) != 0)
 		{
 			m_sendStatsTimer += deltaTime;
 
 			if (m_sendStatsTimer > 10)
 			{
 				m_sendStatsTimer = 0;
-				m_unlockedFlags -= 2;
+				m_unlockedFlags -= statsFlag;
 			}
 		}
 

@@ -56,7 +56,8 @@ public static class AppStatus
 
     public static bool IsStatusChanged()
     {
-        return Impl.IsStatusChanged;
+        if (Impl != null) { return Impl.IsStatusChanged; }
+        return false;
     }
 
 }
